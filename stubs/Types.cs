@@ -85,7 +85,6 @@ public readonly record struct Date : IComparable<Date>
     public static bool operator <=(Date a, Date b) => a.data <= b.data;
     public static bool operator >=(Date a, Date b) => a.data >= b.data;
     public static explicit operator DateTime(Date d) => d.data;
-    public override string ToString() => data.ToString("yyyy-MM-dd");
 }
 
 public readonly record struct YearMonth
