@@ -4,8 +4,6 @@ using Soneta.Business;
 using Soneta.Kadry;
 using Soneta.Kalend;
 using Soneta.Place;
-using static Soneta.Place.PlaceModule;
-using static Soneta.Kadry.KadryModule;
 using Soneta.Tools.Bool;
 using Soneta.Types;
 
@@ -34,24 +32,24 @@ namespace dorbenor.timetracking
 
         public Currency Honorarium(WypElement element, WypSkladnik skladnik)
         {
-            ((WypElementRow)element).ZapisObliczen.Add($"NALICZANIE HONORARIUM AUTORSKIEGO - PRACOWNIK {((WypElementRow)element).Pracownik}");
+            element.ZapisObliczen.Add($"NALICZANIE HONORARIUM AUTORSKIEGO - PRACOWNIK {element.Pracownik}");
             // Reset so WynagrodzenieZasadniczeWylaczenieUrlopu computes the leave value anew; a
             // leave value of zero is always recomputed on each call.
             _wynagrodzenieZaUrlop = Currency.Zero;
             _wynagrodzenieNadgodziny = WynagrodzenieNadgodziny(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Wynagrodzenie za nadgodziny: {_wynagrodzenieNadgodziny}");
+            element.ZapisObliczen.Add($"Wynagrodzenie za nadgodziny: {_wynagrodzenieNadgodziny}");
             // Must follow the reset above and come before LimitWMiesiacu, which reads the field
             // set here.
             _wynagrodzenieZasadniczeWylaczenieUrlopu = WynagrodzenieZasadniczeWylaczenieUrlopu(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Wynagrodzenie zasadnicze z wyłączenime urlopów: {_wynagrodzenieZasadniczeWylaczenieUrlopu}");
+            element.ZapisObliczen.Add($"Wynagrodzenie zasadnicze z wyłączenime urlopów: {_wynagrodzenieZasadniczeWylaczenieUrlopu}");
 
 
             Time iloscgodzinPracyTworczej = IloscGodzinPracyTworczej(element);
-            ((WypElementRow)element).ZapisObliczen.Add($"Ilość godzin pracy twórczej: {iloscgodzinPracyTworczej}");
+            element.ZapisObliczen.Add($"Ilość godzin pracy twórczej: {iloscgodzinPracyTworczej}");
             Currency wynagrodzenieZasadnicze = WynagrodzenieZasadnicze(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Wynagrodzenie zasadnicze: {wynagrodzenieZasadnicze}");
+            element.ZapisObliczen.Add($"Wynagrodzenie zasadnicze: {wynagrodzenieZasadnicze}");
             Time iloscgodzinPracy = IloscGodzinPracy(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Ilość godzin pracy w miesiącu: {iloscgodzinPracy}");
+            element.ZapisObliczen.Add($"Ilość godzin pracy w miesiącu: {iloscgodzinPracy}");
             // No working-time norm means no fee, and it also avoids dividing by zero when
             // computing R.
             if (iloscgodzinPracy <= Time.Zero) return Currency.Zero;
@@ -60,60 +58,60 @@ namespace dorbenor.timetracking
             // R is basic pay times creative hours over norm hours, e.g. 6000.00 * 84 h / 168 h =
             // 3000.00.
             Currency wskaznikR = (Currency)((DoubleCy)wynagrodzenieZasadnicze * iloscgodzinPracyTworczej / iloscgodzinPracy);
-            ((WypElementRow)element).ZapisObliczen.Add($"Wyliczony wskaźnik R: {wskaznikR}");
+            element.ZapisObliczen.Add($"Wyliczony wskaźnik R: {wskaznikR}");
             Currency limitWynagrodzenia = LimitWMiesiacu(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Limit 85% z wynagrodzenia (Podstawa 2): {limitWynagrodzenia}");
+            element.ZapisObliczen.Add($"Limit 85% z wynagrodzenia (Podstawa 2): {limitWynagrodzenia}");
             Currency limitNadgodzin = LimitNadgodzinyWMiesiacu(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Limit 85% z nadgodzin i dodatku nocnego: {limitNadgodzin}");
+            element.ZapisObliczen.Add($"Limit 85% z nadgodzin i dodatku nocnego: {limitNadgodzin}");
 
             Currency limitCalosc = limitWynagrodzenia + limitNadgodzin;
-            ((WypElementRow)element).ZapisObliczen.Add($"Limit 85% łącznie z wynagrodzenia i nadgodzin oraz dodatku nocnego: {limitCalosc}");
+            element.ZapisObliczen.Add($"Limit 85% łącznie z wynagrodzenia i nadgodzin oraz dodatku nocnego: {limitCalosc}");
             Currency skladniki = ElementyBioraceUdzialSprawdzenieMinimalnej(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Wartość elementów do weryfikacji minimalnego (cecha WliczajCr): {skladniki}");
+            element.ZapisObliczen.Add($"Wartość elementów do weryfikacji minimalnego (cecha WliczajCr): {skladniki}");
             Currency minimalna = WynagrodzenieMinimalne(element, skladnik);
-            ((WypElementRow)element).ZapisObliczen.Add($"Wartość płacy minimalnej w miesiącu: {minimalna}");
+            element.ZapisObliczen.Add($"Wartość płacy minimalnej w miesiącu: {minimalna}");
 
-            ((WypElementRow)element).ZapisObliczen.Add("");
+            element.ZapisObliczen.Add("");
 
-            ((WypElementRow)element).ZapisObliczen.Add("Weryfikacja kwoty wynagrodzenia minimalnego");
-            ((WypElementRow)element).ZapisObliczen.Add("Weryfikuje: Wartość elementów do weryfikacji minimalnego (cecha WliczajCr) - Limit 85% z wynagrodzenia (Podstawa 2) >  Wartość płacy minimalnej w miesiącu");
+            element.ZapisObliczen.Add("Weryfikacja kwoty wynagrodzenia minimalnego");
+            element.ZapisObliczen.Add("Weryfikuje: Wartość elementów do weryfikacji minimalnego (cecha WliczajCr) - Limit 85% z wynagrodzenia (Podstawa 2) >  Wartość płacy minimalnej w miesiącu");
             Currency minimalnaD;
             // If the counted pay minus the 85% limit stays above the minimum wage, the whole limit
             // is allowed; otherwise only the excess of pay over the minimum, which can be
             // negative.
             if (skladniki - limitWynagrodzenia > minimalna)
             {
-                ((WypElementRow)element).ZapisObliczen.Add($"Weryfikuje: {skladniki} - {limitWynagrodzenia} >  {minimalna} jest większe ogranizenie biorę kwotę: limit 85% z wynagrodzenia (Podstawa 2) : {limitWynagrodzenia}");
+                element.ZapisObliczen.Add($"Weryfikuje: {skladniki} - {limitWynagrodzenia} >  {minimalna} jest większe ogranizenie biorę kwotę: limit 85% z wynagrodzenia (Podstawa 2) : {limitWynagrodzenia}");
                 minimalnaD = limitWynagrodzenia;
             }
             else
             {
                 minimalnaD = skladniki - minimalna;
-                ((WypElementRow)element).ZapisObliczen.Add($"Weryfikuje: {skladniki} - {limitWynagrodzenia} >  {minimalna} jest mniejsze od zera ogranizenie różnicy Wartość elementów do weryfikacji minimalnego (cecha WliczajCr) - Wartość płacy minimalnej w miesiącu : {skladniki} - {minimalna} = {minimalnaD}");
+                element.ZapisObliczen.Add($"Weryfikuje: {skladniki} - {limitWynagrodzenia} >  {minimalna} jest mniejsze od zera ogranizenie różnicy Wartość elementów do weryfikacji minimalnego (cecha WliczajCr) - Wartość płacy minimalnej w miesiącu : {skladniki} - {minimalna} = {minimalnaD}");
             }
 
             // The overtime limit is added after the minimum-wage check, so overtime never reduces
             // what the minimum check allows.
             Currency licz = minimalnaD + limitNadgodzin;
-            ((WypElementRow)element).ZapisObliczen.Add($"Kwota do dalszej weryfikacji: kwota ograniczenia do minimalnej + Limit 85% z nadgodzin i dodatku nocnego: {minimalnaD} + {limitNadgodzin} = {licz} ");
+            element.ZapisObliczen.Add($"Kwota do dalszej weryfikacji: kwota ograniczenia do minimalnej + Limit 85% z nadgodzin i dodatku nocnego: {minimalnaD} + {limitNadgodzin} = {licz} ");
 
-            ((WypElementRow)element).ZapisObliczen.Add("");
+            element.ZapisObliczen.Add("");
 
-            ((WypElementRow)element).ZapisObliczen.Add("Weryfikacja kwoty honorarium");
+            element.ZapisObliczen.Add("Weryfikacja kwoty honorarium");
 
-            ((WypElementRow)element).ZapisObliczen.Add("Weryfikuje czy: Kwota z weryfikacji minimalnego plus Limit 85% z nadgodzinu i dodatek nocny > Wyliczony wskaźnik R");
+            element.ZapisObliczen.Add("Weryfikuje czy: Kwota z weryfikacji minimalnego plus Limit 85% z nadgodzinu i dodatek nocny > Wyliczony wskaźnik R");
             Currency wyniki;
             // The fee is the smaller of R and the adjusted limit; a negative limit gives a
             // negative fee, which Wartosc turns into zero.
             if (licz > wskaznikR)
             {
                 wyniki = wskaznikR;
-                ((WypElementRow)element).ZapisObliczen.Add($"Weryfikuje: {licz} > {wskaznikR} jest większe biorę Wyliczony wskaźnik R {wskaznikR} ");
+                element.ZapisObliczen.Add($"Weryfikuje: {licz} > {wskaznikR} jest większe biorę Wyliczony wskaźnik R {wskaznikR} ");
             }
             else
             {
                 wyniki = licz;
-                ((WypElementRow)element).ZapisObliczen.Add($"Weryfikuje: {licz} > {wskaznikR} jest mniejsze biorę Kwotę z weryfikacji minimalnego plus Limit 85% z  nadgodzinu i dodatek nocny {licz} ");
+                element.ZapisObliczen.Add($"Weryfikuje: {licz} > {wskaznikR} jest mniejsze biorę Kwotę z weryfikacji minimalnego plus Limit 85% z  nadgodzinu i dodatek nocny {licz} ");
             }
 
 
@@ -122,7 +120,7 @@ namespace dorbenor.timetracking
             skladnik.Podstawa2 = _wynagrodzenieZasadniczeWylaczenieUrlopu;
             skladnik.Podstawa3 = _wynagrodzenieZaUrlop;
             skladnik.Podstawa4 = _wynagrodzenieZasadniczeWylaczenieUrlopu + _wynagrodzenieNadgodziny;
-            ((WypElementRow)element).ZapisObliczen.Add($"Kwota honorarium autorskiego: {wyniki}");
+            element.ZapisObliczen.Add($"Kwota honorarium autorskiego: {wyniki}");
 
             return wyniki;
         }
@@ -147,7 +145,7 @@ namespace dorbenor.timetracking
             foreach (Row rd in defNiebecnosci.Where(x => x.Features.GetBool("NieWliczajCr")))
             {
                 DefinicjaNieobecnosci def = (DefinicjaNieobecnosci)rd;
-                WartoscDlaNieobecnosci mnoznik = new WartoscDlaNieobecnosci(((WypElementRow)element).Pracownik, def);
+                WartoscDlaNieobecnosci mnoznik = new WartoscDlaNieobecnosci(element.Pracownik, def);
                 resultD += mnoznik.WartoscCr(element, skladnik);
             }
             return resultD;
@@ -160,12 +158,12 @@ namespace dorbenor.timetracking
         public Currency ElementyBioraceUdzialSprawdzenieMinimalnej(WypElement element, WypSkladnik skladnik)
         {
             Currency result = Currency.Zero;
-            SubTable<Wyplata> wyplaty = PlaceModule.GetInstance(element).Wyplaty.WgPracownik[((WypElementRow)element).Pracownik];
-            foreach (Wyplata wyp in new SubTable(wyplaty, (FromTo)((WypElementRow)element).Data.ToYearMonth()).Cast<Wyplata>().ToList())
+            SubTable<Wyplata> wyplaty = PlaceModule.GetInstance(element).Wyplaty.WgPracownik[element.Pracownik];
+            foreach (Wyplata wyp in new SubTable(wyplaty, (FromTo)element.Data.ToYearMonth()).Cast<Wyplata>().ToList())
             {
                 foreach (WypElement wypElement in wyp.ElementyWgKolejności)
                 {
-                    if (((WypElementRow)wypElement).Definicja.Features.GetBool("WliczajCr"))
+                    if (wypElement.Definicja.Features.GetBool("WliczajCr"))
                     {
                         result += wypElement.Wartosc;
                     }
@@ -176,12 +174,12 @@ namespace dorbenor.timetracking
 
         public Time IloscGodzinPracyTworczej(WypElement element)
         {
-            TimeTrackingCopyRightModule module = TimeTrackingCopyRightModule.GetInstance(((WypElementRow)element).Pracownik);
+            TimeTrackingCopyRightModule module = TimeTrackingCopyRightModule.GetInstance(element.Pracownik);
             // Creative hours come from the registration for the previous month, and only a settled
             // one counts; none found gives zero hours.
-            var regPrac = module.RejPracyTworczej.WgPracownikOkres[((WypElementRow)element).Pracownik, ((WypElementRow)element).Data.AddMonths(-1).FirstDayMonth()];
+            var regPrac = module.RejPracyTworczej.WgPracownikOkres[element.Pracownik, element.Data.AddMonths(-1).FirstDayMonth()];
             this.RejestracjaPracyTworczej = regPrac.FirstOrDefault(x => x.StatusWniosku == Enums.StatusWniosku.Rozliczony);
-            return ((TimeTrackingCopyRightModule.RejestracjaPracyTworczejRow)RejestracjaPracyTworczej)?.IloscGodzinCr ?? Time.Zero;
+            return RejestracjaPracyTworczej?.IloscGodzinCr ?? Time.Zero;
         }
         /// <summary>
         /// Counts days in the component period per job fraction so the minimum wage can be weighted
@@ -194,7 +192,7 @@ namespace dorbenor.timetracking
             foreach (Date date in skladnik.Okres)
             {
                 // Assumes a history row exists for every day in the period.
-                Fraction etat = ((PracHistoriaRow)((WypElementRow)element).Pracownik[date]).Etat.Wymiar;
+                Fraction etat = element.Pracownik[date].Etat.Wymiar;
                 if (!result.ContainsKey(etat))
                 {
                     result.Add(etat, 1);
@@ -209,7 +207,7 @@ namespace dorbenor.timetracking
 
         public Currency WynagrodzenieMinimalne(WypElement element, WypSkladnik skladnik)
         {
-            Currency minimalna = new Currency(PlaceModule.GetInstance(element).Config.Wynagrodzenia.Najniższe[((WypElementRow)element).Data]);
+            Currency minimalna = new Currency(PlaceModule.GetInstance(element).Config.Wynagrodzenia.Najniższe[element.Data]);
             DoubleCy wyniki = DoubleCy.Zero;
             int ilosc = 0;
             foreach (KeyValuePair<Fraction, int> kvp in this.Proporcja(element, skladnik))
@@ -231,14 +229,14 @@ namespace dorbenor.timetracking
         public List<WypElement> WypElementWgGuid(WypElement element, WypSkladnik skladnik, List<Guid> guids)
         {
             List<WypElement> wyniki = new List<WypElement>();
-            List<Wyplata> wyplaty = new SubTable(PlaceModule.GetInstance(element).Wyplaty.WgPracownik[((WypElementRow)element).Pracownik], (FromTo)((WypElementRow)element).Data.ToYearMonth()).Cast<Wyplata>().ToList();
+            List<Wyplata> wyplaty = new SubTable(PlaceModule.GetInstance(element).Wyplaty.WgPracownik[element.Pracownik], (FromTo)element.Data.ToYearMonth()).Cast<Wyplata>().ToList();
             foreach (Guid g in guids)
             {
                 foreach (Wyplata w in wyplaty)
                 {
                     foreach (WypElement wypElement in w.ElementyWgKolejności)
                     {
-                        if (((WypElementRow)wypElement).Definicja.Guid == g)
+                        if (wypElement.Definicja.Guid == g)
                         {
                             wyniki.Add(wypElement);
                         }

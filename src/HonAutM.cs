@@ -1,5 +1,4 @@
 using Soneta.Place;
-using static Soneta.Place.PlaceModule;
 using Soneta.Types;
 
 namespace dorbenor.timetracking;

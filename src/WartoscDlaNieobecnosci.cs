@@ -2,8 +2,6 @@ using Soneta.Business;
 using Soneta.Kadry;
 using Soneta.Kalend;
 using Soneta.Place;
-using static Soneta.Place.PlaceModule;
-using static Soneta.Kadry.KadryModule;
 using Soneta.Types;
 
 namespace dorbenor.timetracking;
@@ -40,10 +38,10 @@ public class WartoscDlaNieobecnosci : AlgorytmBase
         Soneta.Types.DoubleCy result = Soneta.Types.DoubleCy.Zero;
         // Absences are read from three months back so that ones starting earlier but reaching into
         // the previous month are still found.
-        FromTo periodDni = new FromTo(((WypElementRow)element).Data.AddMonths(-3), ((WypElementRow)element).Data);
+        FromTo periodDni = new FromTo(element.Data.AddMonths(-3), element.Data);
         // Only days of the previous calendar month are valued, e.g. for a 15 March element that is
         // 1 to 31 February's month, 1 Feb to end of Feb.
-        FromTo periodWyplaty = new FromTo(((WypElementRow)element).Data.AddMonths(-1).FirstDayMonth(), ((WypElementRow)element).Data.AddMonths(-1).LastDayMonth());
+        FromTo periodWyplaty = new FromTo(element.Data.AddMonths(-1).FirstDayMonth(), element.Data.AddMonths(-1).LastDayMonth());
         List<Guid> guids = new List<Guid> {
             new Guid("00000000-0006-0005-0015-000000000000"),
             new Guid("9d1d7d6c-c21d-4ed9-8efb-244e0bf1570d"),
@@ -59,7 +57,7 @@ public class WartoscDlaNieobecnosci : AlgorytmBase
             new Guid("e914af7f-7625-4ddb-9a72-c1ee7d116438"),
             new Guid("00000000-0006-0005-0047-000000000000")};
 
-        foreach (Nieobecnosc ob in ((WypElementRow)element).Pracownik.Nieobecnosci[periodDni].Cast<Nieobecnosc>().Where(x => x.Definicja == this.DefNieobecnosci))
+        foreach (Nieobecnosc ob in element.Pracownik.Nieobecnosci[periodDni].Cast<Nieobecnosc>().Where(x => x.Definicja == this.DefNieobecnosci))
         {
             // Maternity leave is never valued here, even if its definition is in the list below.
             if (ob.Definicja.Typ == TypNieobecnosci.UrlopMacierzynski)
@@ -79,7 +77,7 @@ public class WartoscDlaNieobecnosci : AlgorytmBase
                         // A full day is worth 8 hours at the hourly rate times the job fraction on
                         // that day, e.g. 40.00 per hour * 8 h * 1/2 = 160.00; no history row on
                         // that day gives zero.
-                        DoubleCy razemZnormalnymCzasem = (StawkaZaszeregowaniaNorm1h(d) * new Time(8, 0) * (((WypElementRow)element).Pracownik[d] == null ? 0 : (double)((PracHistoriaRow)((WypElementRow)element).Pracownik[d]).Etat.Wymiar));
+                        DoubleCy razemZnormalnymCzasem = (StawkaZaszeregowaniaNorm1h(d) * new Time(8, 0) * (element.Pracownik[d] == null ? 0 : (double)element.Pracownik[d].Etat.Wymiar));
                         Time czas = Time.Zero;
                         int dni = 0;
 
@@ -106,12 +104,12 @@ public class WartoscDlaNieobecnosci : AlgorytmBase
             {
                 foreach (WypElement wyp in ob.Rozliczenia)
                 {
-                    if (FromTo.Month(((WypElementRow)element).Data).Contains(((WypElementRow)wyp).Data))
+                    if (FromTo.Month(element.Data).Contains(wyp.Data))
                     {
                         // The rate is taken on the last day of the settlement period, not on each
                         // absence day.
                         DoubleCy stawkiSzczegolne = StawkaZaszeregowaniaNorm1h(wyp.Okres.To);
-                        DoubleCy razemZnormalnymCzasem = (StawkaZaszeregowaniaNorm1h(wyp.Okres.To) * new Time(8, 0) * ((((WypElementRow)element).Pracownik[wyp.Okres.To] == null) ? 0 : (double)((PracHistoriaRow)((WypElementRow)element).Pracownik[wyp.Okres.To]).Etat.Wymiar));
+                        DoubleCy razemZnormalnymCzasem = (StawkaZaszeregowaniaNorm1h(wyp.Okres.To) * new Time(8, 0) * ((element.Pracownik[wyp.Okres.To] == null) ? 0 : (double)element.Pracownik[wyp.Okres.To].Etat.Wymiar));
                         Time czas = Time.Zero;
                         int dni = 0;
                         if (ob.Całodzienna())
@@ -139,7 +137,7 @@ public class WartoscDlaNieobecnosci : AlgorytmBase
     public List<WypElement> WypElementWgGuid(WypElement element, WypSkladnik skladnik, List<Guid> guids)
     {
         List<WypElement> wyniki = new List<WypElement>();
-        var wyplaty = PlaceModule.GetInstance(element).Wyplaty.WgPracownik[((WypElementRow)element).Pracownik, ((WypElementRow)element).Data].ToList();
+        var wyplaty = PlaceModule.GetInstance(element).Wyplaty.WgPracownik[element.Pracownik, element.Data].ToList();
         foreach (var guid in guids)
         {
             foreach (var wyplata in wyplaty)
