@@ -1,8 +1,5 @@
 using dorbenor.timetracking.copyright.Model;
-using dorbenor.timetracking.Enums;
 using Soneta.Business;
-using Soneta.Kadry;
-using Soneta.Types;
 
 namespace dorbenor.timetracking;
 
@@ -20,19 +17,6 @@ public class TimeTrackingCopyRightModule(Session session)
     {
         // [pracownik, date] gives the employee's registrations whose month holds the date.
         public Key<RejestracjaPracyTworczej> WgPracownikOkres => new(this, r => r.Pracownik, r => r.Okres);
-    }
-
-    public class RejestracjaPracyTworczejRow : Row
-    {
-        public Pracownik Pracownik { get; set; }
-        public YearMonth Okres { get; set; }
-        public StatusWniosku StatusWniosku { get; set; }
-        public List<PozycjaPracyTworczejRow> PozycjaPracyTworczej { get; } = [];
-
-        /// <summary>
-        /// The creative hours of the registration: every day's hours of every position.
-        /// </summary>
-        public Time IloscGodzinCr => new(PozycjaPracyTworczej.Sum(p => Enumerable.Range(1, 31).Sum(d => p.GetPropertyValue($"Dzien{d}"))), 0);
     }
 
     /// <summary>

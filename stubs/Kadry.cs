@@ -40,19 +40,14 @@ public class CzasyPracownika(Pracownik pracownik)
         : 0)));
 }
 
-public static class KadryModule
+public class PracHistoria : Row
 {
-    public class PracHistoriaRow : Row
-    {
-        public FromTo Aktualnosc { get; set; }
-        public EtatPracownika Etat { get; } = new();
-        public DaneWlasciciela Wlasciciel { get; } = new();
-        public DaneUrodzenia Urodzony { get; } = new();
-        public PodatkiPracownika Podatki { get; } = new();
-    }
+    public FromTo Aktualnosc { get; set; }
+    public EtatPracownika Etat { get; } = new();
+    public DaneWlasciciela Wlasciciel { get; } = new();
+    public DaneUrodzenia Urodzony { get; } = new();
+    public PodatkiPracownika Podatki { get; } = new();
 }
-
-public class PracHistoria : KadryModule.PracHistoriaRow;
 
 public class EtatPracownika
 {

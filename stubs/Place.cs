@@ -12,20 +12,6 @@ public class PlaceModule(Session session)
     public static PlaceModule GetInstance(Row row) => row.Session.GetModule<PlaceModule>();
     public WyplatyTable Wyplaty { get; } = new(session);
     public ConfigPlace Config { get; } = new();
-
-    public class WypElementRow : Row
-    {
-        public Wyplata Wyplata { get; set; }
-        public DefinicjaElementu Definicja { get; set; }
-        public FromTo Okres { get; set; }
-        public Currency Wartosc { get; set; }
-        public int Dni { get; set; }
-        public Time Czas { get; set; }
-        public List<string> ZapisObliczen { get; } = [];
-        public Date Data => Wyplata.Data;
-        public Pracownik Pracownik => Wyplata.Pracownik;
-        public PracHistoria PracHistoria => Pracownik[Okres.To];
-    }
 }
 
 public class WyplatyTable(Session session) : Table<Wyplata>(session)
@@ -60,7 +46,19 @@ public class Wyplata : Row
     }
 }
 
-public class WypElement : PlaceModule.WypElementRow;
+public class WypElement : Row
+{
+    public Wyplata Wyplata { get; set; }
+    public DefinicjaElementu Definicja { get; set; }
+    public FromTo Okres { get; set; }
+    public Currency Wartosc { get; set; }
+    public int Dni { get; set; }
+    public Time Czas { get; set; }
+    public List<string> ZapisObliczen { get; } = [];
+    public Date Data => Wyplata.Data;
+    public Pracownik Pracownik => Wyplata.Pracownik;
+    public PracHistoria PracHistoria => Pracownik[Okres.To];
+}
 
 public class DefinicjaElementu : Row
 {
