@@ -35,7 +35,7 @@ public class WartoscDlaNieobecnosci : AlgorytmBase
     public Currency WartoscCr(WypElement element, WypSkladnik skladnik)
     {
 
-        Soneta.Types.DoubleCy result = Soneta.Types.DoubleCy.Zero;
+        DoubleCy result = DoubleCy.Zero;
         // Absences are read from three months back so that ones starting earlier but reaching into
         // the previous month are still found.
         FromTo periodDni = new FromTo(element.Data.AddMonths(-3), element.Data);

@@ -46,12 +46,12 @@ namespace dorbenor.timetracking.copyright.place.ubis
             {
                 // A negative amount is clamped to zero; the hours are recorded only when the
                 // amount goes to this component.
-                skladnik.Podstawa1 = przychod < 0 ? new DoubleCy(0) : przychod;
+                skladnik.Podstawa1 = przychod < 0 ? DoubleCy.Zero : przychod;
                 skladnik.Czas = godziny;
             }
             else
             {
-                skladnik.Podstawa1 = new DoubleCy(0);
+                skladnik.Podstawa1 = DoubleCy.Zero;
             }
         }
 
@@ -67,11 +67,11 @@ namespace dorbenor.timetracking.copyright.place.ubis
 
             if (Age(dataUrodzenia, dataWyplaty) < 26 && element.PracHistoria.Podatki.Pit26 != NaliczajPit26.Nie)
             {
-                skladnik.Podstawa1 = przychod < 0 ? new DoubleCy(0) : przychod;
+                skladnik.Podstawa1 = przychod < 0 ? DoubleCy.Zero : przychod;
                 skladnik.Czas = godziny;
             } else
             {
-                skladnik.Podstawa1 = new DoubleCy(0);
+                skladnik.Podstawa1 = DoubleCy.Zero;
             }
         }
 
@@ -99,7 +99,7 @@ namespace dorbenor.timetracking.copyright.place.ubis
             // Same amount as the 50% component but negated and clamped to zero or below, so it
             // offsets that component.
             var przychod = DoubleCy.Round(godziny * stawka, 2) * -1;
-            var podstawa = przychod > 0 ? new DoubleCy(0) : przychod;
+            var podstawa = przychod > 0 ? DoubleCy.Zero : przychod;
 
             skladnik.Podstawa1 = new DoubleCy(Math.Round(podstawa.Value, 2));
             skladnik.Czas = godziny;
