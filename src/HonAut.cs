@@ -140,13 +140,13 @@ namespace dorbenor.timetracking
         /// </summary>
         public Currency WynagrodzenieZaUrlop(WypElement element, WypSkladnik skladnik)
         {
-            Row[] defNiebecnosci = KalendModule.GetInstance(element).DefNieobecnosci.CreateView().ToArray();
+            Row[] defNieobecnosci = KalendModule.GetInstance(element).DefNieobecnosci.CreateView().ToArray();
             Currency resultD = Currency.Zero;
-            foreach (Row rd in defNiebecnosci.Where(x => x.Features.GetBool("NieWliczajCr")))
+            foreach (Row rd in defNieobecnosci.Where(x => x.Features.GetBool("NieWliczajCr")))
             {
                 DefinicjaNieobecnosci def = (DefinicjaNieobecnosci)rd;
-                WartoscDlaNieobecnosci mnoznik = new WartoscDlaNieobecnosci(element.Pracownik, def);
-                resultD += mnoznik.WartoscCr(element, skladnik);
+                WartoscDlaNieobecnosci wartoscDlaNieobecnosci = new WartoscDlaNieobecnosci(element.Pracownik, def);
+                resultD += wartoscDlaNieobecnosci.WartoscCr(element, skladnik);
             }
             return resultD;
         }

@@ -15,10 +15,10 @@ public class HonAutM : AlgorytmBase
 
     public override void Podstawa(WypElement element, WypSkladnik skladnik)
     {
-        decimal temp = WypElementWgGuid(element, skladnik, new Guid("5b6be17c-d5b9-4993-b655-7567ac595135")).Sum(x => x.Wartosc);
+        decimal suma = WypElementWgGuid(element, skladnik, new Guid("5b6be17c-d5b9-4993-b655-7567ac595135")).Sum(x => x.Wartosc);
         // Only a positive sum is negated into Podstawa1; otherwise Podstawa1 is left unchanged,
         // and Wartosc returns whatever it holds.
-        if (temp > decimal.Zero) skladnik.Podstawa1 = temp * decimal.MinusOne;
+        if (suma > decimal.Zero) skladnik.Podstawa1 = suma * decimal.MinusOne;
     }
 
     public List<WypElement> WypElementWgGuid(WypElement element, WypSkladnik skladnik, Guid guid)
