@@ -1,4 +1,4 @@
-// The start: does the host's part on the stand-in of stubs/. It runs the plug-in's jobs on the
+// Does the host's part on the stand-in of stubs/. It runs the plug-in's algorithms on the
 // example's data in the host's order, the fee's value stored before its deduction reads it, and
 // prints what they computed.
 using dorbenor.timetracking;
